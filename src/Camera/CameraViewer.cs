@@ -579,8 +579,8 @@ namespace Talrelor.Camera
 				return this.refreshRate;
 			}
  			// While no device is valid the value is dropped, so the getter keeps returning the old
- 			// rate. Live and ContinuousSnapshot start the live stream. Paused does not stop it
- 			// here; callers such as ShowDeviceSettings stop it themselves.
+ 			// rate. Live and ContinuousSnapshot start the live stream. Paused stops it, so the
+ 			// last frame stays on show.
  			set
 			{
 				if(!this.imagingControl.DeviceValid)
@@ -590,6 +590,8 @@ namespace Talrelor.Camera
 				{
 					this.imagingControl.LiveStart();
 				}
+				else
+					this.imagingControl.LiveStop();
 				DrawCrosshairs(false);
 				UpdateUIOnRefreshRateChange();
  			}

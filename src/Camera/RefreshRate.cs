@@ -11,5 +11,9 @@ namespace Talrelor.Camera {
         /// Continually display a single image captured from the camera.
         /// </summary>
         Paused = 0, 
+        /// <summary>
+        /// Continually display snapshots captured from the camera.
+        /// </summary>
+        ContinuousSnapshot = 2,
     } 
 } 
