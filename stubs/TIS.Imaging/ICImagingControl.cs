@@ -56,17 +56,15 @@ namespace TIS.Imaging
 		public string VideoNorm { get; set; }
 
 		/// <summary>
-		/// The cameras plugged in: two simulated ones, or the comma-separated names that the
-		/// environment variable SIMULATED_CAMERAS gives (empty: no camera at all).
+		/// The cameras plugged in: as many simulated ones as the environment variable
+		/// SIMULATED_CAMERAS says (0: no camera at all), two where it is not set.
 		/// </summary>
 		public string[] Devices
 		{
 			get
 			{
-				string names = Environment.GetEnvironmentVariable("SIMULATED_CAMERAS");
-				if(names == null)
-					return new[] { "Simulated Camera 1", "Simulated Camera 2" };
-				return names.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+				int count = Int32.Parse(Environment.GetEnvironmentVariable("SIMULATED_CAMERAS") ?? "2");
+				return Enumerable.Range(1, count).Select(number => "Simulated Camera " + number).ToArray();
 			}
 		}
 
