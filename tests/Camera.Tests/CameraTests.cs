@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
-using Talrelor.Camera;
 using TIS.Imaging;
 using Xunit;
 

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Talrelor.Camera;
 using TIS.Imaging;
 using Xunit;
 

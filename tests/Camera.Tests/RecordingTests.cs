@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Talrelor.BlueWater.Camera.Properties;
-using Talrelor.Camera;
 using TIS.Imaging;
 using Xunit;
 

@@ -1,5 +1,4 @@
 using System;
-using Talrelor.Camera;
 using Xunit;
 
 namespace Talrelor.Camera.Tests

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using Talrelor.BlueWater.Camera.Properties;
-using Talrelor.Camera;
 using TIS.Imaging;
 using Xunit;
 

@@ -1,9 +1,6 @@
-using System;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using Talrelor.BlueWater.Camera.Properties;
-using Talrelor.Camera;
 using TIS.Imaging;
 using Xunit;
 
