@@ -55,7 +55,7 @@ namespace TIS.Imaging
 		/// <summary>Copies every pixel that is not the drop-out colour onto the frame.</summary>
 		internal void DrawOn(int[] frame)
 		{
-			if(!this.enable || this.bitmap == null || frame.Length != this.bitmap.Width * this.bitmap.Height)
+			if(!this.enable)
 				return;
 			Rectangle all = new Rectangle(Point.Empty, this.bitmap.Size);
 			BitmapData data = this.bitmap.LockBits(all, ImageLockMode.ReadOnly, PixelFormat.Format32bppRgb);
