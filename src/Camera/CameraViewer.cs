@@ -1216,8 +1216,8 @@ namespace Talrelor.Camera
 			}
 			
 			// The current rate is remembered so it can be restored once the device dialog closes.
-			// currentRefreshRate is only updated when video is running; otherwise the value from
-			// an earlier call is restored.
+			// currentRefreshRate is only updated when video is running; otherwise the value left
+			// by the call that reopened the dialog, or Paused, is restored.
 			Boolean wasRecording = this.imagingControl.LiveVideoRunning;
 			if(wasRecording)
 			{
@@ -1234,9 +1234,10 @@ namespace Talrelor.Camera
 				
 				this.imagingControl.ShowDeviceSettingsDialog();
 				
-				if(!this.imagingControl.SignalDetectedAvailable)
+				if(!this.imagingControl.DeviceValid)
 					return false;
 				this.RefreshRate = this.currentRefreshRate;
+				this.currentRefreshRate = RefreshRate.Paused;
 				this.imagingControl.Refresh();
 				
 				this.initialHeight = this.imagingControl.ImageHeight;
@@ -1564,11 +1565,11 @@ namespace Talrelor.Camera
 
 		/// <summary>
 		/// The designer interval is 3,600,000 ms, so once an hour the live stream is restarted.
-		/// This is skipped while recording or when no device is valid.
+		/// This is skipped while paused, while recording or when no device is valid.
 		/// </summary>
 		private void timer1_Tick(object sender, EventArgs e)
 		{
-			if(this.imagingControl.DeviceValid && !this.isRecording)
+			if(this.imagingControl.DeviceValid && !this.isRecording && this.imagingControl.LiveVideoRunning)
 			{
 				this.imagingControl.LiveStop();
 				this.imagingControl.LiveStart();

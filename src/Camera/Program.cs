@@ -36,9 +36,9 @@ namespace Talrelor.Camera
             Process[] existingProcesses =  Process.GetProcessesByName(currentProcess.ProcessName);
             if (existingProcesses.Length > 1)
             {
-                // The array order is not defined, so index zero may be this new process; its
-                // window handle is zero if it has no main window yet.
-                IntPtr hWnd = existingProcesses[0].MainWindowHandle;
+                // The array order is not defined, so the running instance is the first match that
+                // is not this new process.
+                IntPtr hWnd = Array.Find(existingProcesses, process => process.Id != currentProcess.Id).MainWindowHandle;
                 SwitchToThisWindow(hWnd, true);
                 // Five is the show-window command that activates the window in its current size
                 // and position.

@@ -84,11 +84,6 @@ namespace TIS.Imaging
 			get { return this.device.Length > 0; }
 		}
 
-		public bool SignalDetectedAvailable
-		{
-			get { return this.DeviceValid; }
-		}
-
 		public string VideoFormat
 		{
 			get { return this.videoFormat; }

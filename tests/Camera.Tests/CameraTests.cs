@@ -23,7 +23,7 @@ namespace Talrelor.Camera.Tests
 		}
 
 		[Fact]
-		public void TheHourlyTickRestartsTheStreamUnlessRecording()
+		public void TheHourlyTickRestartsTheStreamUnlessPausedOrRecording()
 		{
 			using(CameraViewer viewer = Ui.Start(saved => saved.AviCompressorName = "Uncompressed"))
 			{
@@ -35,6 +35,10 @@ namespace Talrelor.Camera.Tests
 				tick.Invoke(timer, new object[] { EventArgs.Empty });
 				Assert.True(camera.LiveVideoRunning);
 				Assert.NotEqual(before, Ui.Picture(camera));
+				Ui.Click(viewer, "pauseToolStripButton");
+				tick.Invoke(timer, new object[] { EventArgs.Empty });
+				Assert.False(camera.LiveVideoRunning);
+				Ui.Click(viewer, "liveToolStripButton");
 
 				Ui.Answer(Ui.SaveAs(Ui.TempFile(".avi")));
 				Ui.Click(viewer, "startRecordingToolStripButton");

@@ -21,7 +21,7 @@ namespace Talrelor.Camera.Tests
 		}
 
 		[Fact]
-		public void CameraOptionsApplyTheChosenFormatAndAskAgainAfterAnInvalidOne()
+		public void CameraOptionsApplyTheChosenFormatAskAgainAfterAnInvalidOneAndKeepThePause()
 		{
 			using(CameraViewer viewer = Ui.Start())
 			{
@@ -37,6 +37,12 @@ namespace Talrelor.Camera.Tests
 				Assert.Equal(new[] { "Device Settings", viewer.Text, "Device Settings" }, captions);
 				Assert.Equal("RGB32 (320x240)", camera.VideoFormat);
 				Assert.True(camera.LiveVideoRunning);
+
+				Ui.Click(viewer, "pauseToolStripButton");
+				Ui.Answer(Ui.Press("OK"));
+				Ui.Click(viewer, "cameraOptionsToolStripMenuItem");
+				Assert.False(camera.LiveVideoRunning);
+				Assert.Equal("Display: Paused", Ui.Item(viewer, "displayToolStripStatusLabel").Text);
 			}
 		}
 
