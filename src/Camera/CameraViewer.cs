@@ -708,14 +708,14 @@ namespace Talrelor.Camera
 
 		public void CopyImage()
 		{
-			Boolean wasRecording = false;
+			Boolean wasLive = false;
 			if(!this.imagingControl.DeviceValid)
 				return;
 			// A live stream is paused before the snap and resumed afterwards, so the copied frame
 			// stays still.
 			if(this.refreshRate == RefreshRate.Live)
 			{
-				wasRecording = true;
+				wasLive = true;
 				this.PauseVideo();
 			}
 			this.imagingControl.MemorySnapImage();
@@ -723,7 +723,7 @@ namespace Talrelor.Camera
 			if(this.imagingControl.ImageActiveBuffer != null)
 				Clipboard.SetImage(this.imagingControl.ImageActiveBuffer.Bitmap);
 
-			if(wasRecording)
+			if(wasLive)
 				this.UnPauseVideo();
 		}
 
@@ -741,10 +741,10 @@ namespace Talrelor.Camera
 		{
 			if(!this.imagingControl.DeviceValid)
 				return;
-			Boolean wasRecording = false;
+			Boolean wasLive = false;
 			if(this.refreshRate == RefreshRate.Live)
 			{
-				wasRecording = true;
+				wasLive = true;
 				this.PauseVideo();
 			}
 			SaveFileDialog saveFileDialog = new SaveFileDialog();
@@ -792,7 +792,7 @@ namespace Talrelor.Camera
 						break;
 				}
 			}
-			if(wasRecording)
+			if(wasLive)
 			{
 				UnPauseVideo();
 			}
@@ -1218,8 +1218,8 @@ namespace Talrelor.Camera
 			// The current rate is remembered so it can be restored once the device dialog closes.
 			// currentRefreshRate is only updated when video is running; otherwise the value left
 			// by the call that reopened the dialog, or Paused, is restored.
-			Boolean wasRecording = this.imagingControl.LiveVideoRunning;
-			if(wasRecording)
+			Boolean wasVideoRunning = this.imagingControl.LiveVideoRunning;
+			if(wasVideoRunning)
 			{
 				if(this.RefreshRate == RefreshRate.Live)
 					this.currentRefreshRate = RefreshRate.Live;
@@ -1532,7 +1532,7 @@ namespace Talrelor.Camera
 
 		#endregion
 
-		#region PropertyGrid_Events
+		#region Pause_And_Live_Events
 
 		private void OnPausedClick(object sender, EventArgs e)
 		{
