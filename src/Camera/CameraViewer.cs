@@ -754,13 +754,11 @@ namespace Talrelor.Camera
 			if(this.defaultFileExtension == ".jpg")
 			{
 				saveFileDialog.DefaultExt = "jpg";
-				saveFileDialog.Filter = null;
 				saveFileDialog.Filter = "JPG Images (*.jpg)|*.jpg|BMP Images (*.bmp)|*.bmp";
 			}
 			else
 			{
 				saveFileDialog.DefaultExt = "bmp";
-				saveFileDialog.Filter = null;
 				saveFileDialog.Filter = "BMP Images (*.bmp)|*.bmp|JPG Images (*.jpg)|*.jpg";
 			}
 			
@@ -826,8 +824,7 @@ namespace Talrelor.Camera
 									this.Text,
 									MessageBoxButtons.OK,
 									MessageBoxIcon.Error);
-					AviCompressor compressor = this.imagingControl.AviCompressors[0];
-					this.aviCompressorName = compressor.Name;
+					this.aviCompressorName = this.imagingControl.AviCompressors[0].Name;
 				}		
 			}
 
@@ -918,23 +915,23 @@ namespace Talrelor.Camera
 			// division yields infinity, not an exception, because the operands are Double.
 			if(this.initialWidth > this.imagingControl.ImageWidth)
 			{
-				this.widthZoomRatio = ((Double)this.initialWidth)/((Double)this.imagingControl.Width);
+				this.widthZoomRatio = (Double)this.initialWidth/this.imagingControl.Width;
 				this.isWidthGreater = true;
 			}
 			else
 			{
-				this.widthZoomRatio = ((Double)this.imagingControl.Width)/((Double)this.initialWidth);
+				this.widthZoomRatio = (Double)this.imagingControl.Width/this.initialWidth;
 				this.isWidthGreater = false;
 			}
 			
 			if(this.initialHeight > this.imagingControl.ImageHeight)
 			{
-				this.heightZoomRatio = ((Double)this.initialHeight)/((Double)this.imagingControl.Height);
+				this.heightZoomRatio = (Double)this.initialHeight/this.imagingControl.Height;
 				this.isHeightGreater = true;
 			}
 			else
 			{
-				this.heightZoomRatio = ((Double)this.imagingControl.Height)/((Double)this.initialHeight);
+				this.heightZoomRatio = (Double)this.imagingControl.Height/this.initialHeight;
 				this.isHeightGreater = false;
 			}
 
@@ -945,9 +942,8 @@ namespace Talrelor.Camera
 					this.imagingControl.LiveDisplayWidth = this.imagingControl.Width;
 					this.imagingControl.LiveDisplayHeight = this.imagingControl.Height;
 				}
-				catch (ICException ex)
+				catch (ICException)
 				{
-					ICException.ErrorCodes errorCode = ex.ErrorCode;
 				}
 			}
 			
@@ -1035,7 +1031,7 @@ namespace Talrelor.Camera
 			this.imagingControl.Refresh();
 
 			this.displayToolStripStatusLabel.Text = String.Format(CultureInfo.CurrentCulture, Resources.DisplayStatus,
-			                                                      continueCapture == true ? Resources.Live : Resources.Paused);
+			                                                      continueCapture ? Resources.Live : Resources.Paused);
 			this.cursortoolStripStatusLabel.Visible = (this.isCursorVisible &&
 			                                           (this.RefreshRate == RefreshRate.Live || this.RefreshRate == RefreshRate.ContinuousSnapshot || this.isRecording));
 			// The baselines are set to the control's display size here, and callers such as
@@ -1071,7 +1067,7 @@ namespace Talrelor.Camera
 		private void UpdateRecordingStatus()
 		{
 			this.recordingToolStripStatusLabel.Text = String.Format(CultureInfo.CurrentCulture, Resources.RecordingStatus, 
-			                                                        this.isRecording == true ? Resources.On : Resources.Off);
+			                                                        this.isRecording ? Resources.On : Resources.Off);
 		}
 
 		private void SaveApplicationSettings()
@@ -1160,13 +1156,11 @@ namespace Talrelor.Camera
 			
 			if(x + this.Size.Width > SystemInformation.PrimaryMonitorSize.Width)
 			{
-				Int32 screenWidth = SystemInformation.PrimaryMonitorSize.Width;
-				x = screenWidth - this.Size.Width;
+				x = SystemInformation.PrimaryMonitorSize.Width - this.Size.Width;
 			}
 			if(y + this.Size.Height > SystemInformation.PrimaryMonitorSize.Height)
 			{
-				Int32 screenHeight = SystemInformation.PrimaryMonitorSize.Height;
-				y = screenHeight - this.Size.Height;
+				y = SystemInformation.PrimaryMonitorSize.Height - this.Size.Height;
 			}
 			return new Point(x,y);
 		}
@@ -1392,7 +1386,7 @@ namespace Talrelor.Camera
 			catch (ICException ex)
 			{
 				// A NoDriverDialog error is not reported to the user.
-				if(!(ex.ErrorCode == ICException.ErrorCodes.NoDriverDialog))
+				if(ex.ErrorCode != ICException.ErrorCodes.NoDriverDialog)
 				{
 					MessageBox.Show(ex.Message,
 					                this.Text,
@@ -1426,7 +1420,7 @@ namespace Talrelor.Camera
 		/// </summary>
 		private void imagingControl_MouseMove (object sender, MouseEventArgs e)
 		{
-			if(this.isDragging == true)
+			if(this.isDragging)
 			{
 				if(this.isWidthGreater)
 					this.cursorPosition.X = (Int32)(this.widthZoomRatio*e.X);
@@ -1461,7 +1455,7 @@ namespace Talrelor.Camera
 			else
 				this.cursorPosition.Y = (Int32)(e.Y/this.heightZoomRatio);
 			
-			if(!(e.Button == MouseButtons.Left))
+			if(e.Button != MouseButtons.Left)
 				return;
 			Boolean showDragEffect = (ModifierKeys & Keys.Shift) != 0;
 			this.DrawCrosshairs(showDragEffect);

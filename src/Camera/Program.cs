@@ -1,10 +1,8 @@
 using System;
 using System.Diagnostics;
-using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Talrelor.BlueWater.Camera.Properties;
-using TIS.Imaging;
 
 
 namespace Talrelor.Camera
@@ -51,8 +49,7 @@ namespace Talrelor.Camera
             {
                 try
                 {
-                    CameraViewer frm = new CameraViewer();
-                    Application.Run(frm);
+                    Application.Run(new CameraViewer());
                 }
                 catch (Exception ex)
                 {
